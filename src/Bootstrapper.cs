@@ -22,7 +22,7 @@ namespace Eveditor
     /// </summary>
     public class Bootstrapper
     {
-        static IContainer container;
+        static Autofac.IContainer container;
 
         public Bootstrapper()
         {
@@ -94,7 +94,7 @@ namespace Eveditor
             /* Views */
             builder.RegisterType<Shell>().InstancePerLifetimeScope();
             builder.RegisterType<AboutView>().Named<Control>("about").InstancePerLifetimeScope();
-            builder.RegisterType<SettingsView>().Named<Control>("settings").InstancePerLifetimeScope();
+            builder.RegisterType<View.SettingsView>().Named<Control>("settings").InstancePerLifetimeScope();
             builder.RegisterType<UserVariablesManagerView>().Named<Control>("user").InstancePerLifetimeScope();
             builder.RegisterType<SystemVariablesManagerView>().Named<Control>("system").InstancePerLifetimeScope();
             builder.RegisterType<SystemPathManagerView>().Named<Control>("systempath").InstancePerLifetimeScope();

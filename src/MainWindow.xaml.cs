@@ -32,7 +32,7 @@ namespace Eveditor
 			string defaultViewName = "UserVariablesManager";
 			// Only the exact setting "system" opens the machine view; any other value, or none,
 			// falls back to the user view.
-			if (App.Settings.ActiveScreen == "system")
+			if (Services.SettingsDataSource.Create().Get().ActiveScreen == "system")
 				defaultViewName = "SystemVariablesManager";
 			UpdateActiveView(defaultViewName);
 
@@ -87,7 +87,7 @@ namespace Eveditor
 			Version foundVersion = new Version(info.Version);
 			// An installed version equal to or newer than the found one shows nothing; a Version
 			// string that does not parse throws here.
-			if (foundVersion > Wellknown.ProductVersion)
+			if (foundVersion > Wellknown.Product.Version)
 			{
 				UpdatePanel.Visibility = Visibility.Visible;
 				KeyboardNavigation.SetIsTabStop(UpdateLink, true);

@@ -49,8 +49,8 @@ namespace Eveditor
             // The wait cursor stays until a reply reaches ProcessNotification, which always clears
             // it first.
             Mouse.OverrideCursor = Cursors.Wait;
-            var service = UpdateCheckService.Create("ManualUpdate");
-            service.GetUpdateInfoAsync();
+            var service = new UpdateCheckService("ManualUpdate", (Messenger)Messenger.Default);
+            service.Run();
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Eveditor
             // Throws if the reported version is not a valid version string.
             var version = new System.Version(updateInfo.Version);
             // Equal versions count as up to date; only a strictly newer one offers a download.
-            if (version <= Wellknown.ProductVersion)
+            if (version <= Wellknown.Product.Version)
             {
                 MessageBox.Show(
                     string.Format("You are using the latest version of {0}", "Eveditor"),

@@ -38,12 +38,12 @@ namespace Eveditor
 
 			// This event is surely raised at application startup. Save a
 			// reference we can use for the lifetime of being the active view.
-			model = ((VariablesManagerViewModel)DataContext).ItemEditor;
-			// Registrations use the editor's Scope as token, so this view only hears messages sent
-			// for its own scope, not those of the other scope's editor.
-			Messenger.Default.Register<NotificationMessage<Variable>>(this, model.Scope, ProcessNotificationMessage);
-			Messenger.Default.Register<NotificationMessage<ValidationInfo>>(this, model.Scope, ProcessNotificationMessage);
-			Messenger.Default.Register<NotificationMessage>(this, model.Scope, ProcessNotificationMessage);
+			model = (VariableEditorViewModel)((VariablesManagerViewModel)DataContext).ItemEditor;
+			// Registrations use the editor itself as token, so this view only hears messages sent
+			// for its own editor, not those of the other scope's editor.
+			Messenger.Default.Register<NotificationMessage<Variable>>(this, model, ProcessNotificationMessage);
+			Messenger.Default.Register<NotificationMessage<ValidationInfo>>(this, model, ProcessNotificationMessage);
+			Messenger.Default.Register<NotificationMessage>(this, model, ProcessNotificationMessage);
 		}
 
 		/// <summary>
@@ -117,7 +117,7 @@ namespace Eveditor
 
 		void OnSaveChanges(object sender, ExecutedRoutedEventArgs e)
 		{
-			model.SaveChanges();
+			model.ExecuteSaveChanges();
 		}
 
 		void CanSaveChanges(object sender, CanExecuteRoutedEventArgs e)
@@ -135,7 +135,7 @@ namespace Eveditor
 
 		void OnCancelChanges(object sender, ExecutedRoutedEventArgs e)
 		{
-			model.CancelChanges();
+			model.ExecuteCancelChanges();
 		}
 
 		void CanCancelChanges(object sender, CanExecuteRoutedEventArgs e)

@@ -43,7 +43,7 @@ namespace Eveditor
 
             // Requires the DataContext to be a VariablesManagerViewModel; the cast fails
             // otherwise.
-            model = ((VariablesManagerViewModel) DataContext).ItemList;
+            model = (VariableListViewModel)((VariablesManagerViewModel) DataContext).ItemList;
         }
 
         #endregion
@@ -76,14 +76,14 @@ namespace Eveditor
                 return;
             }
 
-            e.CanExecute = model.CanAdd;
+            e.CanExecute = model.CanCreate;
 
             e.Handled = true;
         }
 
         private void OnAdd(object sender, ExecutedRoutedEventArgs e)
         {
-            model.Add();
+            model.ExecuteCreate();
         }
 
         private void CanRefresh(object sender, CanExecuteRoutedEventArgs e)
@@ -102,7 +102,7 @@ namespace Eveditor
 
         private void OnRefresh(object sender, ExecutedRoutedEventArgs e)
         {
-            model.Refresh();
+            model.ExecuteRefresh();
         }
 
         private void CanRemove(object sender, CanExecuteRoutedEventArgs e)
@@ -124,7 +124,7 @@ namespace Eveditor
             // No is the default button, so pressing Enter in the dialog does not remove the
             // variable.
             var result = MessageBox.Show(
-                string.Format("Do you really want to remove the selected variable '{0}'?", model.Item.Name),
+                string.Format("Do you really want to remove the selected variable '{0}'?", model.SelectedItem.Name),
                 "Confirm variable removal", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
 
             // Anything other than an explicit Yes keeps the variable.
@@ -133,7 +133,7 @@ namespace Eveditor
                 return;
             }
 
-            model.Remove();
+            model.ExecuteRemove();
         }
 
         #endregion

@@ -17,12 +17,12 @@ namespace Eveditor.Helpers
             // Unboxing throws if the value is null or not VariableAttributes.
             var attributes = (VariableAttributes)value;
 
-            // Critical is checked first, so a value that is both Critical and ReadOnly shows only
+            // Protected is checked first, so a value that is both Protected and Computed shows only
             // the shield.
-            if ((attributes & VariableAttributes.Critical) > 0)
+            if ((attributes & VariableAttributes.Protected) > 0)
                 return StockIconProvider.GetIcon(StockIconProvider.Icon.SIID_SHIELD, StockIconProvider.IconOptions.SHGSI_ICON | StockIconProvider.IconOptions.SHGSI_SMALLICON);
 
-            if ((attributes & VariableAttributes.ReadOnly) > 0)
+            if ((attributes & VariableAttributes.Computed) > 0)
                 return StockIconProvider.GetIcon(StockIconProvider.Icon.SIID_LOCK, StockIconProvider.IconOptions.SHGSI_ICON | StockIconProvider.IconOptions.SHGSI_SMALLICON);
 
             // Any other attributes get no icon.

@@ -4,12 +4,13 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Data;
+using GalaSoft.MvvmLight;
 
 namespace Eveditor.Helpers {
     [ValueConversion(typeof(ReadOnlyObservableCollection<ValidationError>), typeof(String))]
     public class ValidationErrorsToStringConverter : IValueConverter {
         public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture) {
-            if (this.IsInDesignMode())
+            if (ViewModelBase.IsInDesignModeStatic)
                 return "Error notification";
             // Null or any other value type shows no message.
             var errors = value as ReadOnlyObservableCollection<ValidationError>;

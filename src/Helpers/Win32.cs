@@ -4,169 +4,175 @@ using System.Security;
 
 namespace Eveditor.Helpers
 {
-	#region Enumerations
-
 	/// <summary>
-	/// Identifies a stock Windows icon.
+	/// Win32 types of the shell's stock icon call.
 	/// </summary>
-	public enum StockIcon : uint
+	public static partial class StockIconProvider
 	{
+		#region Enumerations
+
 		/// <summary>
-		/// Values follow the Windows SHSTOCKICONID numbering, which has gaps, so members must keep
-		/// their explicit numbers rather than rely on auto-increment.
+		/// Identifies a stock Windows icon.
 		/// </summary>
-		SIID_DOCNOASSOC = 0,
-		SIID_DOCASSOC = 1,
-		SIID_APPLICATION = 2,
-		SIID_FOLDER = 3,
-		SIID_FOLDEROPEN = 4,
-		SIID_DRIVE525 = 5,
-		SIID_DRIVE35 = 6,
-		SIID_DRIVEREMOVE = 7,
-		SIID_DRIVEFIXED = 8,
-		SIID_DRIVENET = 9,
-		SIID_DRIVENETDISABLED = 10,
-		SIID_DRIVECD = 11,
-		SIID_DRIVERAM = 12,
-		SIID_WORLD = 13,
-		SIID_SERVER = 15,
-		SIID_PRINTER = 16,
-		SIID_MYNETWORK = 17,
-		SIID_FIND = 22,
-		SIID_HELP = 23,
-		SIID_SHARE = 28,
-		SIID_LINK = 29,
-		SIID_SLOWFILE = 30,
-		SIID_RECYCLER = 31,
-		SIID_RECYCLERFULL = 32,
-		SIID_MEDIACDAUDIO = 40,
-		SIID_LOCK = 47,
-		SIID_AUTOLIST = 49,
-		SIID_PRINTERNET = 50,
-		SIID_SERVERSHARE = 51,
-		SIID_PRINTERFAX = 52,
-		SIID_PRINTERFAXNET = 53,
-		SIID_PRINTERFILE = 54,
-		SIID_STACK = 55,
-		SIID_MEDIASVCD = 56,
-		SIID_STUFFEDFOLDER = 57,
-		SIID_DRIVEUNKNOWN = 58,
-		SIID_DRIVEDVD = 59,
-		SIID_MEDIADVD = 60,
-		SIID_MEDIADVDRAM = 61,
-		SIID_MEDIADVDRW = 62,
-		SIID_MEDIADVDR = 63,
-		SIID_MEDIADVDROM = 64,
-		SIID_MEDIACDAUDIOPLUS = 65,
-		SIID_MEDIACDRW = 66,
-		SIID_MEDIACDR = 67,
-		SIID_MEDIACDBURN = 68,
-		SIID_MEDIABLANKCD = 69,
-		SIID_MEDIACDROM = 70,
-		SIID_AUDIOFILES = 71,
-		SIID_IMAGEFILES = 72,
-		SIID_VIDEOFILES = 73,
-		SIID_MIXEDFILES = 74,
-		SIID_FOLDERBACK = 75,
-		SIID_FOLDERFRONT = 76,
-		SIID_SHIELD = 77,
-		SIID_WARNING = 78,
-		SIID_INFO = 79,
-		SIID_ERROR = 80,
-		SIID_KEY = 81,
-		SIID_SOFTWARE = 82,
-		SIID_RENAME = 83,
-		SIID_DELETE = 84,
-		SIID_MEDIAAUDIODVD = 85,
-		SIID_MEDIAMOVIEDVD = 86,
-		SIID_MEDIAENHANCEDCD = 87,
-		SIID_MEDIAENHANCEDDVD = 88,
-		SIID_MEDIAHDDVD = 89,
-		SIID_MEDIABLURAY = 90,
-		SIID_MEDIAVCD = 91,
-		SIID_MEDIADVDPLUSR = 92,
-		SIID_MEDIADVDPLUSRW = 93,
-		SIID_DESKTOPPC = 94,
-		SIID_MOBILEPC = 95,
-		SIID_USERS = 96,
-		SIID_MEDIASMARTMEDIA = 97,
-		SIID_MEDIACOMPACTFLASH = 98,
-		SIID_DEVICECELLPHONE = 99,
-		SIID_DEVICECAMERA = 100,
-		SIID_DEVICEVIDEOCAMERA = 101,
-		SIID_DEVICEAUDIOPLAYER = 102,
-		SIID_NETWORKCONNECT = 103,
-		SIID_INTERNET = 104,
-		SIID_ZIPFILE = 105,
-		SIID_SETTINGS = 106,
-		SIID_DRIVEHDDVD = 132,
-		SIID_DRIVEBD = 133,
-		SIID_MEDIAHDDVDROM = 134,
-		SIID_MEDIAHDDVDR = 135,
-		SIID_MEDIAHDDVDRAM = 136,
-		SIID_MEDIABDROM = 137,
-		SIID_MEDIABDR = 138,
-		SIID_MEDIABDRE = 139,
-		SIID_CLUSTEREDDRIVE = 140,
+		public enum Icon : uint
+		{
+			/// <summary>
+			/// Values follow the Windows SHSTOCKICONID numbering, which has gaps, so members must keep
+			/// their explicit numbers rather than rely on auto-increment.
+			/// </summary>
+			SIID_DOCNOASSOC = 0,
+			SIID_DOCASSOC = 1,
+			SIID_APPLICATION = 2,
+			SIID_FOLDER = 3,
+			SIID_FOLDEROPEN = 4,
+			SIID_DRIVE525 = 5,
+			SIID_DRIVE35 = 6,
+			SIID_DRIVEREMOVE = 7,
+			SIID_DRIVEFIXED = 8,
+			SIID_DRIVENET = 9,
+			SIID_DRIVENETDISABLED = 10,
+			SIID_DRIVECD = 11,
+			SIID_DRIVERAM = 12,
+			SIID_WORLD = 13,
+			SIID_SERVER = 15,
+			SIID_PRINTER = 16,
+			SIID_MYNETWORK = 17,
+			SIID_FIND = 22,
+			SIID_HELP = 23,
+			SIID_SHARE = 28,
+			SIID_LINK = 29,
+			SIID_SLOWFILE = 30,
+			SIID_RECYCLER = 31,
+			SIID_RECYCLERFULL = 32,
+			SIID_MEDIACDAUDIO = 40,
+			SIID_LOCK = 47,
+			SIID_AUTOLIST = 49,
+			SIID_PRINTERNET = 50,
+			SIID_SERVERSHARE = 51,
+			SIID_PRINTERFAX = 52,
+			SIID_PRINTERFAXNET = 53,
+			SIID_PRINTERFILE = 54,
+			SIID_STACK = 55,
+			SIID_MEDIASVCD = 56,
+			SIID_STUFFEDFOLDER = 57,
+			SIID_DRIVEUNKNOWN = 58,
+			SIID_DRIVEDVD = 59,
+			SIID_MEDIADVD = 60,
+			SIID_MEDIADVDRAM = 61,
+			SIID_MEDIADVDRW = 62,
+			SIID_MEDIADVDR = 63,
+			SIID_MEDIADVDROM = 64,
+			SIID_MEDIACDAUDIOPLUS = 65,
+			SIID_MEDIACDRW = 66,
+			SIID_MEDIACDR = 67,
+			SIID_MEDIACDBURN = 68,
+			SIID_MEDIABLANKCD = 69,
+			SIID_MEDIACDROM = 70,
+			SIID_AUDIOFILES = 71,
+			SIID_IMAGEFILES = 72,
+			SIID_VIDEOFILES = 73,
+			SIID_MIXEDFILES = 74,
+			SIID_FOLDERBACK = 75,
+			SIID_FOLDERFRONT = 76,
+			SIID_SHIELD = 77,
+			SIID_WARNING = 78,
+			SIID_INFO = 79,
+			SIID_ERROR = 80,
+			SIID_KEY = 81,
+			SIID_SOFTWARE = 82,
+			SIID_RENAME = 83,
+			SIID_DELETE = 84,
+			SIID_MEDIAAUDIODVD = 85,
+			SIID_MEDIAMOVIEDVD = 86,
+			SIID_MEDIAENHANCEDCD = 87,
+			SIID_MEDIAENHANCEDDVD = 88,
+			SIID_MEDIAHDDVD = 89,
+			SIID_MEDIABLURAY = 90,
+			SIID_MEDIAVCD = 91,
+			SIID_MEDIADVDPLUSR = 92,
+			SIID_MEDIADVDPLUSRW = 93,
+			SIID_DESKTOPPC = 94,
+			SIID_MOBILEPC = 95,
+			SIID_USERS = 96,
+			SIID_MEDIASMARTMEDIA = 97,
+			SIID_MEDIACOMPACTFLASH = 98,
+			SIID_DEVICECELLPHONE = 99,
+			SIID_DEVICECAMERA = 100,
+			SIID_DEVICEVIDEOCAMERA = 101,
+			SIID_DEVICEAUDIOPLAYER = 102,
+			SIID_NETWORKCONNECT = 103,
+			SIID_INTERNET = 104,
+			SIID_ZIPFILE = 105,
+			SIID_SETTINGS = 106,
+			SIID_DRIVEHDDVD = 132,
+			SIID_DRIVEBD = 133,
+			SIID_MEDIAHDDVDROM = 134,
+			SIID_MEDIAHDDVDR = 135,
+			SIID_MEDIAHDDVDRAM = 136,
+			SIID_MEDIABDROM = 137,
+			SIID_MEDIABDR = 138,
+			SIID_MEDIABDRE = 139,
+			SIID_CLUSTEREDDRIVE = 140,
+			/// <summary>
+			/// This is the upper bound of the numbering, not an icon to request.
+			/// </summary>
+			SIID_MAX_ICONS = 174
+		}
+
+		#endregion
+
+		#region Structures
+
 		/// <summary>
-		/// This is the upper bound of the numbering, not an icon to request.
+		/// Contains information about a Windows stock icon.
 		/// </summary>
-		SIID_MAX_ICONS = 174
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		public struct StockIconInfo
+		{
+			/// <summary>
+			/// The fixed-length path buffer must match the native MAX_PATH size, or the struct layout
+			/// no longer matches what SHGetStockIconInfo writes.
+			/// </summary>
+			private const int MAX_PATH = 260;
+
+			/// <summary>
+			/// Callers must set this to the marshaled size of the struct before calling
+			/// SHGetStockIconInfo.
+			/// </summary>
+			public uint cbSize;
+			public IntPtr hIcon;
+			public int iSysIconIndex;
+			public int iIcon;
+
+			// Use this not that word buffer mess.
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PATH)]
+			public string szPath;
+		}
+
+		#endregion
+
+		#region Flags
+
+		/// <summary>
+		/// Describes the content to retrieve from SHGetStockIconInfo().
+		/// </summary>
+		[Flags]
+		public enum IconOptions : uint
+		{
+			/// <summary>
+			/// Zero-valued members such as this and SHGSI_LARGEICON are the defaults and cannot be
+			/// tested for with HasFlag; they are implied when no other bit of their kind is set.
+			/// </summary>
+			SHGSI_ICONLOCATION = 0,
+			SHGSI_ICON = 0x000000100,
+			SHGSI_SYSICONINDEX = 0x000004000,
+			SHGSI_LINKOVERLAY = 0x000008000,
+			SHGSI_SELECTED = 0x000010000,
+			SHGSI_LARGEICON = 0x000000000,
+			SHGSI_SMALLICON = 0x000000001,
+			SHGSI_SHELLICONSIZE = 0x000000004,
+		}
+
+		#endregion
 	}
-
-	#endregion
-
-	#region Structures
-
-	/// <summary>
-	/// Contains information about a Windows stock icon.
-	/// </summary>
-	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-	public struct StockIconInfo
-	{
-		/// <summary>
-		/// The fixed-length path buffer must match the native MAX_PATH size, or the struct layout
-		/// no longer matches what SHGetStockIconInfo writes.
-		/// </summary>
-		private const int MAX_PATH = 260;
-
-		/// <summary>
-		/// Callers must set this to the marshaled size of the struct before calling
-		/// SHGetStockIconInfo.
-		/// </summary>
-		public uint cbSize;
-		public IntPtr hIcon;
-		public int iSysIconIndex;
-		public int iIcon;
-
-		// Use this not that word buffer mess.
-		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PATH)]
-		public string szPath;
-	}
-
-	#endregion
-
-	#region Flags
-
-	/// <summary>
-	/// Describes the content to retrieve from SHGetStockIconInfo().
-	/// </summary>
-	[Flags]
-	public enum StockIconOptions : uint
-	{
-		/// <summary>
-		/// Zero-valued members such as this and SHGSI_LARGEICON are the defaults and cannot be
-		/// tested for with HasFlag; they are implied when no other bit of their kind is set.
-		/// </summary>
-		SHGSI_ICONLOCATION = 0,
-		SHGSI_ICON = 0x000000100,
-		SHGSI_SYSICONINDEX = 0x000004000,
-		SHGSI_LINKOVERLAY = 0x000008000,
-		SHGSI_SELECTED = 0x000010000,
-		SHGSI_LARGEICON = 0x000000000,
-		SHGSI_SMALLICON = 0x000000001,
-		SHGSI_SHELLICONSIZE = 0x000000004,
-	}
-
-	#endregion
 }

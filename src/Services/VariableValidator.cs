@@ -19,7 +19,7 @@ namespace Eveditor.Services
                 // An empty name also fails the length rule, which returns false for empty input.
                 RuleFor(v => v.Name)
                     .NotEmpty().WithMessage("Variable name is not set.")
-                    .Must(NotExceedMaxLength).WithMessage("Variable name can't exceed length of {0} characters.", v => GetMaxLength(v))
+                    .Must(NotExceedMaxLength).WithMessage(v => string.Format("Variable name can't exceed length of {0} characters.", GetMaxLength(v)))
                     .Must(NotContainEqualitySign).WithMessage("Variable name can't contain equal character");
             });
 
@@ -92,9 +92,9 @@ namespace Eveditor.Services
 
         /// <summary>
         /// Without a rule set, FluentValidation runs only rules outside any set, and there are none
-        /// here. This override runs both sets instead.
+        /// here. This method hides it and runs both sets instead.
         /// </summary>
-        public override ValidationResult Validate(Variable instance)
+        public new ValidationResult Validate(Variable instance)
         {
             Require.IsNotNull(instance, "instance");
             return this.Validate(instance, ruleSet: "Name,Value");

@@ -8,6 +8,7 @@ namespace Eveditor.View
 
     using Autofac.Features.OwnedInstances;
 
+    using Eveditor.Model;
     using Eveditor.Services;
     using Eveditor.ViewModel;
     using GalaSoft.MvvmLight.Messaging;

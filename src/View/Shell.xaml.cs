@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Navigation;
 using Autofac.Features.Indexed;
+using Eveditor.Model;
 using Eveditor.Services;
 using Eveditor.ViewModel;
 using GalaSoft.MvvmLight.Messaging;

@@ -4,6 +4,7 @@ namespace Eveditor.ViewModel
 
     using GalaSoft.MvvmLight;
 
+    using Eveditor.Model;
     using Eveditor.Services;
 
     /// <summary>

@@ -7,9 +7,9 @@ using System.Windows.Media.Imaging;
 namespace Eveditor.Helpers
 {
     /// <summary>
-    /// StockIconHelper
+    /// StockIconProvider
     /// </summary>
-    public static class StockIconHelper
+    public static partial class StockIconProvider
     {
         /// <summary>
         /// Time to get a stoc icon representation
@@ -19,7 +19,7 @@ namespace Eveditor.Helpers
         /// <param name="psii">result</param>
         /// <returns>operation status</returns>
         [DllImport("Shell32.dll")]
-        public static extern int SHGetStockIconInfo(StockIcon siid, StockIconOptions uFlags, ref StockIconInfo psii);
+        public static extern int SHGetStockIconInfo(Icon siid, IconOptions uFlags, ref StockIconInfo psii);
 
         /// <summary>
         /// Time to destroy an icon
@@ -35,7 +35,7 @@ namespace Eveditor.Helpers
         /// <param name="icon">icon type</param>
         /// <param name="options">options to understand how to retrieve this icon</param>
         /// <returns>bitmap of the icon</returns>
-        public static BitmapSource GetIcon(StockIcon icon, StockIconOptions options = StockIconOptions.SHGSI_ICON | StockIconOptions.SHGSI_SMALLICON)
+        public static BitmapSource GetIcon(Icon icon, IconOptions options = IconOptions.SHGSI_ICON | IconOptions.SHGSI_SMALLICON)
         {
             // Before Windows Vista (major version 6) the shell stock icon call is unavailable, so
             // the shield from System.Drawing is used instead and the icon and options arguments

@@ -1,0 +1,7 @@
+namespace Eveditor.Services
+{
+    public class StartupParams
+    {
+        public string StartupScreen { get; set; }
+    }
+}
