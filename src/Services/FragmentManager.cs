@@ -9,6 +9,7 @@ namespace Eveditor.Services
     /// </summary>
     public class FragmentManager
     {
+        const string LineFeed = "\r\n";
         const int LineFeedLength = 2;
 
         public bool CanMoveBackward(StreamFragment value)
@@ -46,7 +47,7 @@ namespace Eveditor.Services
             // gives "cd\r\nab" with selection 0:3.
             if (builder[builder.Length - 1] != '\n')
             {
-                builder.Append(Environment.NewLine);
+                builder.Append(LineFeed);
                 builder.Append(stream.Substring(previous.Start, previous.Length - LineFeedLength));
                 return new StreamFragment(builder.ToString(), new Fragment(previous.Start, previous.Start + current.Length + LineFeedLength - 1));
             }
@@ -79,7 +80,7 @@ namespace Eveditor.Services
             // drops its own. Example: in "ab\r\ncd", moving "ab" gives "cd\r\nab", selection 4:5.
             if (builder[builder.Length - 1] != '\n')
             {
-                builder.Append(Environment.NewLine);
+                builder.Append(LineFeed);
                 builder.Append(stream.Substring(current.Start, current.Length - LineFeedLength));
                 return new StreamFragment(builder.ToString(), new Fragment(current.Start + next.Length + LineFeedLength, current.Start + next.Length + current.Length - 1));
             }
@@ -117,7 +118,7 @@ namespace Eveditor.Services
             }
             var fragmentEnd = maxLength > fragment.End ? fragment.End : maxLength;
 
-            var start = stream.LastIndexOf(Environment.NewLine, fragmentStart, StringComparison.Ordinal);
+            var start = stream.LastIndexOf(LineFeed, fragmentStart, StringComparison.Ordinal);
             if (start < 0)
             {
                 start = 0;
@@ -133,7 +134,7 @@ namespace Eveditor.Services
             // or to the last character on the final line.
             if (stream[end] != '\n')
             {
-                end = stream.IndexOf(Environment.NewLine, fragmentEnd, StringComparison.Ordinal);
+                end = stream.IndexOf(LineFeed, fragmentEnd, StringComparison.Ordinal);
                 if (end < 0)
                 {
                     end = maxLength;
