@@ -12,8 +12,7 @@ namespace Eveditor.Services
         public StartupParams Parse(StartupEventArgs args)
         {
             var prefix = Wellknown.Screens.Screen + "=";
-            var screen = (args.Args ?? new string[0])
-                .FirstOrDefault(a => a.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
+            var screen = args.Args.FirstOrDefault(a => a.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
 
             return new StartupParams { StartupScreen = screen == null ? null : screen.Substring(prefix.Length) };
         }

@@ -9,9 +9,6 @@ namespace Eveditor.Services
     {
         public string Expand(string value)
         {
-            if (string.IsNullOrEmpty(value))
-                return string.Empty;
-
             return Environment.ExpandEnvironmentVariables(value);
         }
     }
