@@ -110,11 +110,11 @@ namespace Eveditor.Services
 
             var fragmentStart = maxLength > fragment.Start ? fragment.Start : maxLength;
             // If the text ends in CRLF and the clamped position sits on that '\n', step back
-            // before the break. Otherwise the search below finds it and starts a line past the
-            // end.
+            // before the break, but not before the first character. Otherwise the search below
+            // finds it and starts a line past the end.
             if (fragmentStart == maxLength && stream[fragmentStart] == '\n')
             {
-                fragmentStart = fragmentStart - LineFeedLength;
+                fragmentStart = Math.Max(fragmentStart - LineFeedLength, 0);
             }
             var fragmentEnd = maxLength > fragment.End ? fragment.End : maxLength;
 

@@ -76,6 +76,7 @@ namespace Eveditor.Tests
             Assert.True(manager.CanMoveBackward(new StreamFragment(text, new Fragment(5, 5))));
             Assert.False(manager.CanMoveForward(new StreamFragment(text, new Fragment(5, 5))));
             Assert.False(manager.CanMoveForward(new StreamFragment("", new Fragment(0, 0))));
+            Assert.False(manager.CanMoveBackward(new StreamFragment("\r\n", new Fragment(2, 2))));
         }
     }
 }
