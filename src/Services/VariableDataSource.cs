@@ -4,7 +4,7 @@ namespace Eveditor.Services
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
-    using System.Threading;
+    using System.Threading.Tasks;
     using Eveditor.Model;
     using IWshRuntimeLibrary;
 
@@ -37,6 +37,11 @@ namespace Eveditor.Services
         /// Variable Value Path
         /// </summary>
         private string variableValuePath;
+
+        /// <summary>
+        /// The last queued write; each new one starts after it, so writes land in the order asked
+        /// </summary>
+        private Task pending = Task.FromResult(true);
 
         /// <summary>
         /// Initializes a new instance of the <see cref="VariableDataSource"/> class.
@@ -222,8 +227,8 @@ namespace Eveditor.Services
             if (old != null && this.stringComparer.Compare(@new.Name, old.Name) != 0)
             {
                 // Name changed, we need to remove the old variable (with old name) and update it as a new one
-                ThreadPool.QueueUserWorkItem(
-                    obj =>
+                this.Enqueue(
+                    () =>
                     {
                         this.ExecuteRemove(old);
                         this.ExecuteSet(@new);
@@ -232,7 +237,7 @@ namespace Eveditor.Services
                 return;
             }
 
-            ThreadPool.QueueUserWorkItem(obj => this.ExecuteSet(@new));
+            this.Enqueue(() => this.ExecuteSet(@new));
         }
 
         /// <summary>
@@ -269,8 +274,8 @@ namespace Eveditor.Services
                 return;
             }
 
-            // Exceptions thrown on the pool thread are not seen by the caller.
-            ThreadPool.QueueUserWorkItem(obj => this.ExecuteRemove(item));
+            // A failed write on the pool thread is dropped; the caller does not see it.
+            this.Enqueue(() => this.ExecuteRemove(item));
         }
 
         /// <summary>
@@ -297,6 +302,27 @@ namespace Eveditor.Services
                 // Checked before use because the environment APIs reject empty names.
                 throw new ArgumentException("Name can't be empty");
             }
+        }
+
+        /// <summary>
+        /// Queues a write on the pool after the previous one; a failed write is dropped, so it
+        /// cannot end the process
+        /// </summary>
+        /// <param name="write">Write to run</param>
+        private void Enqueue(Action write)
+        {
+            this.pending = this.pending.ContinueWith(
+                previous =>
+                {
+                    try
+                    {
+                        write();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                },
+                TaskScheduler.Default);
         }
 
         /// <summary>
