@@ -101,6 +101,7 @@ namespace Eveditor.View
 				{
 					e.CanExecute = false;
 					e.Handled = true;
+					return;
 				}
 			}
 
