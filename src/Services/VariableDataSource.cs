@@ -41,7 +41,7 @@ namespace Eveditor.Services
         /// <summary>
         /// The last queued write; each new one starts after it, so writes land in the order asked
         /// </summary>
-        private Task pending = Task.FromResult(true);
+        private Task pending = Task.CompletedTask;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="VariableDataSource"/> class.
