@@ -22,7 +22,7 @@ namespace Eveditor.View
 
         private readonly SettingsViewModel model;
 
-        private readonly UpdateCheckService updateChecker;
+        private readonly Func<string, Owned<UpdateCheckService>> getUpdateChecker;
 
         #endregion
 
@@ -30,9 +30,7 @@ namespace Eveditor.View
 
         public SettingsView(Messenger messenger, Func<string, Owned<UpdateCheckService>> getUpdateChecker)
         {
-            // The checker is created with the "ManualUpdate" key, which is also the messenger
-            // token registered below.
-            this.updateChecker = getUpdateChecker("ManualUpdate").Value;
+            this.getUpdateChecker = getUpdateChecker;
 
             this.InitializeComponent();
             this.model = (SettingsViewModel)this.DataContext;
@@ -53,7 +51,12 @@ namespace Eveditor.View
             // The wait cursor applies to the whole application until ProcessNotification clears
             // it.
             Mouse.OverrideCursor = Cursors.Wait;
-            this.updateChecker.Run();
+            // The checker is created with the "ManualUpdate" key, which is also the messenger
+            // token registered in the constructor.
+            using (var updateChecker = this.getUpdateChecker("ManualUpdate"))
+            {
+                updateChecker.Value.Run();
+            }
         }
 
         /// <summary>
