@@ -81,24 +81,24 @@ namespace Eveditor
             builder.RegisterType<PathEditorViewModel>().As<IPathEditor>();
 
             /* ViewModels */
-            builder.RegisterType<AboutViewModel>().Named<ViewModelBase>("about").InstancePerLifetimeScope();
-            builder.RegisterType<SettingsViewModel>().Named<ViewModelBase>("settings").InstancePerLifetimeScope();
+            builder.RegisterType<AboutViewModel>().Named<ViewModelBase>(Wellknown.Screens.About).InstancePerLifetimeScope();
+            builder.RegisterType<SettingsViewModel>().Named<ViewModelBase>(Wellknown.Screens.Settings).InstancePerLifetimeScope();
             // One type is registered under two names with different scopes. Each name must match a
             // view name below, because ViewModelLocator looks view models up by these strings.
-            builder.RegisterType<VariablesManagerViewModel>().Named<ViewModelBase>("user").WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.User)).InstancePerLifetimeScope();
-            builder.RegisterType<VariablesManagerViewModel>().Named<ViewModelBase>("system").WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.System)).InstancePerLifetimeScope();
-            builder.RegisterType<ShellViewModel>().Named<ViewModelBase>("shell").InstancePerLifetimeScope();
-            builder.RegisterType<PathManagerViewModel>().Named<ViewModelBase>("systempath").WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.System)).InstancePerLifetimeScope();
-            builder.RegisterType<PathManagerViewModel>().Named<ViewModelBase>("userpath").WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.User)).InstancePerLifetimeScope();
+            builder.RegisterType<VariablesManagerViewModel>().Named<ViewModelBase>(Wellknown.Screens.UserVariables).WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.User)).InstancePerLifetimeScope();
+            builder.RegisterType<VariablesManagerViewModel>().Named<ViewModelBase>(Wellknown.Screens.SystemVariables).WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.System)).InstancePerLifetimeScope();
+            builder.RegisterType<ShellViewModel>().Named<ViewModelBase>(Wellknown.Screens.Shell).InstancePerLifetimeScope();
+            builder.RegisterType<PathManagerViewModel>().Named<ViewModelBase>(Wellknown.Screens.SystemPathEditor).WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.System)).InstancePerLifetimeScope();
+            builder.RegisterType<PathManagerViewModel>().Named<ViewModelBase>(Wellknown.Screens.UserPathEditor).WithParameter(new TypedParameter(typeof(EnvironmentScope), EnvironmentScope.User)).InstancePerLifetimeScope();
 
             /* Views */
             builder.RegisterType<Shell>().InstancePerLifetimeScope();
-            builder.RegisterType<AboutView>().Named<Control>("about").InstancePerLifetimeScope();
-            builder.RegisterType<View.SettingsView>().Named<Control>("settings").InstancePerLifetimeScope();
-            builder.RegisterType<UserVariablesManagerView>().Named<Control>("user").InstancePerLifetimeScope();
-            builder.RegisterType<SystemVariablesManagerView>().Named<Control>("system").InstancePerLifetimeScope();
-            builder.RegisterType<SystemPathManagerView>().Named<Control>("systempath").InstancePerLifetimeScope();
-            builder.RegisterType<UserPathManagerView>().Named<Control>("userpath").InstancePerLifetimeScope();
+            builder.RegisterType<AboutView>().Named<Control>(Wellknown.Screens.About).InstancePerLifetimeScope();
+            builder.RegisterType<View.SettingsView>().Named<Control>(Wellknown.Screens.Settings).InstancePerLifetimeScope();
+            builder.RegisterType<UserVariablesManagerView>().Named<Control>(Wellknown.Screens.UserVariables).InstancePerLifetimeScope();
+            builder.RegisterType<SystemVariablesManagerView>().Named<Control>(Wellknown.Screens.SystemVariables).InstancePerLifetimeScope();
+            builder.RegisterType<SystemPathManagerView>().Named<Control>(Wellknown.Screens.SystemPathEditor).InstancePerLifetimeScope();
+            builder.RegisterType<UserPathManagerView>().Named<Control>(Wellknown.Screens.UserPathEditor).InstancePerLifetimeScope();
 
             // Build also starts the IStartable tasks registered above.
             container = builder.Build();

@@ -27,7 +27,7 @@ namespace Eveditor
 			/// Compared with the server version in Shell.ProcessNotification; the update notice
 			/// appears only when the server's version is higher.
 			/// </summary>
-			public static Version Version = new Version("1.5.0.0");
+			public static Version Version = new Version(StringVersion);
 
 			public const string ProductVersion = "1.5.0.194";
 			public const string FullProductVersion = "1.5.0.194, Release, 4e2090d7a4de:2014-05-09";

@@ -27,7 +27,7 @@ namespace Eveditor.Bootstrapping
                 if (!settings.CheckForUpdate || DateTime.Now - settings.LastCheckDate <= TimeSpan.FromDays(7))
                     return;
 
-                getUpdateChecker("AutoUpdate").Run();
+                getUpdateChecker(Wellknown.Tokens.AutoUpdate).Run();
 
                 // The date is saved only after Run returns, so a throwing check is retried next
                 // launch.

@@ -27,7 +27,7 @@ namespace Eveditor.Services
 
         static void ProcessMessage(NotificationMessage message)
         {
-            if (message.Notification == "RestartElevated")
+            if (message.Notification == Wellknown.Tokens.RestartElevated)
                 RestartElevated(message.Sender);
         }
 
@@ -37,13 +37,13 @@ namespace Eveditor.Services
             // screen=systempath. Anything else falls back to "system".
             var screen = sender as string;
             if (string.IsNullOrEmpty(screen))
-                screen = "system";
+                screen = Wellknown.Screens.SystemVariables;
 
             var startInfo = new ProcessStartInfo
             {
                 UseShellExecute = true,
                 FileName = Assembly.GetEntryAssembly().Location,
-                Arguments = string.Format(@"{0}={1}", "screen", screen),
+                Arguments = string.Format(@"{0}={1}", Wellknown.Screens.Screen, screen),
                 Verb = "runas",
             };
             try

@@ -126,7 +126,7 @@ namespace Eveditor.Services
             else
             {
                 // Skip the two-character break to reach the line's first character.
-                start += 2;
+                start += LineFeedLength;
             }
             var end = fragmentEnd;
 

@@ -145,11 +145,11 @@ namespace Eveditor.View
 
         private void OnSetDefault(object sender, ExecutedRoutedEventArgs e)
         {
-            // The default value shown here must match the text assigned below. Entries there are
-            // separated by "\n", not by Environment.NewLine as when adding a folder.
+            // The default value is both shown and assigned. Its entries are separated by "\n", not
+            // by Environment.NewLine as when adding a folder.
             var answer = MessageBox.Show(
-                "You are going to replace the current value of PATH variable with the default one:\n\n%SystemRoot%\\system32;\n%SystemRoot%;\n%SystemRoot%\\System32\\Wbem;\n\nContinue?",
-                "Windows Environment Variables Editor",
+                "You are going to replace the current value of PATH variable with the default one:\n\n" + Wellknown.Defaults.SystemPath + "\n\nContinue?",
+                Wellknown.Product.ProductName,
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Question);
 
@@ -158,7 +158,7 @@ namespace Eveditor.View
                 return;
             }
 
-            this.Content.Text = "%SystemRoot%\\system32;\n%SystemRoot%;\n%SystemRoot%\\System32\\Wbem;";
+            this.Content.Text = Wellknown.Defaults.SystemPath;
         }
 
         private void CanMoveUp(object sender, CanExecuteRoutedEventArgs e)

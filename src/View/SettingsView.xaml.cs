@@ -39,7 +39,7 @@ namespace Eveditor.View
             // only place that resets the cursor, so the wait cursor stays until a message on this
             // token arrives.
             messenger.Register<NotificationMessage<UpdateInfo>>(
-                this, "ManualUpdate", this.ProcessNotification);
+                this, Wellknown.Tokens.ManualUpdate, this.ProcessNotification);
         }
 
         #endregion
@@ -53,7 +53,7 @@ namespace Eveditor.View
             Mouse.OverrideCursor = Cursors.Wait;
             // The checker is created with the "ManualUpdate" key, which is also the messenger
             // token registered in the constructor.
-            using (var updateChecker = this.getUpdateChecker("ManualUpdate"))
+            using (var updateChecker = this.getUpdateChecker(Wellknown.Tokens.ManualUpdate))
             {
                 updateChecker.Value.Run();
             }
@@ -73,7 +73,7 @@ namespace Eveditor.View
             {
                 MessageBox.Show(
                     "Unable to get information about the latest version.\nTry checking for update later.",
-                    "Windows Environment Variables Editor",
+                    Wellknown.Product.ProductName,
                     MessageBoxButton.OK,
                     MessageBoxImage.Exclamation);
                 return;
@@ -85,16 +85,16 @@ namespace Eveditor.View
             if (newest <= Wellknown.Product.Version)
             {
                 MessageBox.Show(
-                    string.Format("You are using the latest version of {0}", "Eveditor"),
-                    "Windows Environment Variables Editor",
+                    string.Format("You are using the latest version of {0}", Wellknown.Product.ShortName),
+                    Wellknown.Product.ProductName,
                     MessageBoxButton.OK,
                     MessageBoxImage.Asterisk);
                 return;
             }
 
             var result = MessageBox.Show(
-                string.Format("A newer version of {0} is available.\nWould you like to download it now?", "Windows Environment Variables Editor"),
-                "Windows Environment Variables Editor",
+                string.Format("A newer version of {0} is available.\nWould you like to download it now?", Wellknown.Product.ProductName),
+                Wellknown.Product.ProductName,
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Question,
                 MessageBoxResult.Yes);

@@ -105,7 +105,7 @@ namespace Eveditor.View
         {
             // The user and system path views send the same sender value and text, so the restart
             // handler cannot tell them apart.
-            this.messenger.Send(new NotificationMessage("systempath", "RestartElevated"));
+            this.messenger.Send(new NotificationMessage(Wellknown.Screens.SystemPathEditor, Wellknown.Tokens.RestartElevated));
         }
         #endregion
     }

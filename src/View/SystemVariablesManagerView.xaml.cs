@@ -38,7 +38,7 @@ namespace Eveditor.View
 
 		private void OnRestartElevated(object sender, RoutedEventArgs e)
 		{
-			messenger.Send(new NotificationMessage("system", Wellknown.Tokens.RestartElevated));
+			messenger.Send(new NotificationMessage(Wellknown.Screens.SystemVariables, Wellknown.Tokens.RestartElevated));
 		}
 	}
 }

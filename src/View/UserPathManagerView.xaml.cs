@@ -93,7 +93,7 @@ namespace Eveditor.View
         {
             // Both path views send the same sender value and notification text, so a
             // "RestartElevated" handler treats the requests alike.
-            this.messenger.Send(new NotificationMessage("systempath", "RestartElevated"));
+            this.messenger.Send(new NotificationMessage(Wellknown.Screens.SystemPathEditor, Wellknown.Tokens.RestartElevated));
         }
 
         #endregion

@@ -56,7 +56,7 @@ namespace Eveditor.ViewModel
         /// </summary>
         public void SaveChanges()
         {
-            var path = new Variable(scope, "PATH", editor.GetValue(), isReadOnly: false);
+            var path = new Variable(scope, Wellknown.Variables.Path, editor.GetValue(), isReadOnly: false);
             repository.Set(path);
         }
 
@@ -67,7 +67,7 @@ namespace Eveditor.ViewModel
 
         private Variable GetPathVariable()
         {
-            return repository.Get("PATH");
+            return repository.Get(Wellknown.Variables.Path);
         }
     }
 }
