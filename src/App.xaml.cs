@@ -21,7 +21,7 @@ namespace Eveditor
 		{
 			// Hooked in the static constructor, so the resolver is in place before any App
 			// instance code runs.
-			AppDomain.CurrentDomain.AssemblyResolve += (new Services.AssemblyResolver()).Resolve;
+			AppDomain.CurrentDomain.AssemblyResolve += new Services.AssemblyResolver().Resolve;
 		}
 	}
 }

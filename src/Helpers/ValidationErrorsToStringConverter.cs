@@ -18,8 +18,7 @@ namespace Eveditor.Helpers {
                 return String.Empty;
             // Non-string error content becomes an empty line, since String.Join treats null as
             // empty; an empty collection yields an empty string.
-            var result = String.Join("\n", errors.Select(e => e.ErrorContent as String).ToArray());
-            return result;
+            return String.Join("\n", errors.Select(e => e.ErrorContent as String).ToArray());
         }
 
         public Object ConvertBack(Object value, Type targetType, Object parameter, CultureInfo culture) {

@@ -20,7 +20,7 @@ namespace Eveditor.Services
         {
             // Entries read from the process block are built as non-expandable.
             return Environment
-                .GetEnvironmentVariables(global::System.EnvironmentVariableTarget.Process)
+                .GetEnvironmentVariables(EnvironmentVariableTarget.Process)
                 .Cast<DictionaryEntry>()
                 .Select(de => new Variable(Scope, (string) de.Key, (string) de.Value, false));
         }
@@ -28,7 +28,7 @@ namespace Eveditor.Services
         public override Variable Get(string name)
         {
             // Yields a variable even for an absent name, with a null value.
-            var value = Environment.GetEnvironmentVariable(name, global::System.EnvironmentVariableTarget.Process);
+            var value = Environment.GetEnvironmentVariable(name, EnvironmentVariableTarget.Process);
 
             return CreateVariable(name, value, true);
         }

@@ -52,13 +52,11 @@ namespace Eveditor.Services
                     return null;
 
                 var value = sub.GetValue(name, string.Empty, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-                RegistryValueKind kind;
                 try
                 {
                     // GetValueKind throws IOException for a missing name. That case returns an
                     // empty ExpandString value instead of null.
-                    kind = sub.GetValueKind(name);
-                    return new RegistryValue(name, value, kind);
+                    return new RegistryValue(name, value, sub.GetValueKind(name));
                 }
                 catch (IOException)
                 {

@@ -106,13 +106,11 @@ namespace Eveditor.Services
         /// <returns>Variable list</returns>
         private List<Variable> GetRegistryVariables()
         {
-            var environmentVariables = Environment.GetEnvironmentVariables(this.Scope)
-                                                  .Cast<DictionaryEntry>()
-                                                  .Select(this.ToRegistryVariable)
-                                                  .Where(v => this.stringComparer.Compare(v.Name, "USERNAME") != 0)
-                                                  .ToList();
-
-            return environmentVariables;
+            return Environment.GetEnvironmentVariables(this.Scope)
+                              .Cast<DictionaryEntry>()
+                              .Select(this.ToRegistryVariable)
+                              .Where(v => this.stringComparer.Compare(v.Name, "USERNAME") != 0)
+                              .ToList();
         }
 
         /// <summary>
@@ -187,8 +185,7 @@ namespace Eveditor.Services
         {
             // Process variables are not stored in this scope's registry key, so they are shown but
             // cannot be edited.
-            Variable result = new Variable { Name = (string)entry.Key, ExpandedValue = (string)entry.Value, Value = (string)entry.Value, IsReadOnly = true };
-            return result;
+            return new Variable { Name = (string)entry.Key, ExpandedValue = (string)entry.Value, Value = (string)entry.Value, IsReadOnly = true };
         }
 
         /// <summary>

@@ -92,11 +92,10 @@ namespace Eveditor.View
 
 		private void OnRemove(object sender, ExecutedRoutedEventArgs e)
 		{
-			const MessageBoxButton buttons = MessageBoxButton.YesNo;
 			// Removal needs confirmation; the default button is No, so pressing Enter keeps the
 			// variable.
 			var result = MessageBox.Show(string.Format("Do you really want to remove the selected variable '{0}'?", model.SelectedItem.Name),
-										 "Confirm variable removal", buttons, MessageBoxImage.Question, MessageBoxResult.No);
+										 "Confirm variable removal", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
 
 			if (result != MessageBoxResult.Yes)
 			{

@@ -102,7 +102,7 @@ namespace Eveditor.ViewModel
             var handler = Refresh;
             if (handler != null)
             {
-                Refresh(this, EventArgs.Empty);
+                handler(this, EventArgs.Empty);
             }
         }
 
