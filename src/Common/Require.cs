@@ -4,11 +4,10 @@ namespace Eveditor.Common
 {
     public static class Require
     {
-        public static void IsNotNull(object target, string message = "")
+        public static void IsNotNull(object target, string parameterName = "")
         {
-            // The message becomes the exception's parameter name, not its message.
             if (target == null)
-                throw new ArgumentNullException(message);
+                throw new ArgumentNullException(parameterName);
         }
     }
 }

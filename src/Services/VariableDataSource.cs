@@ -29,7 +29,7 @@ namespace Eveditor.Services
         private StringComparer stringComparer;
 
         /// <summary>
-        /// WcriptShell service
+        /// WScript.Shell service
         /// </summary>
         private WshShell shell;
 
@@ -246,9 +246,9 @@ namespace Eveditor.Services
             VerifyVariableIsNotNull(item, "item");
             VerifyVariableNameIsNotEmpty(item);
 
-            // True when the variable exists; removing a missing name is skipped.
-            bool nonExistingVariable = this.Get().Any(i => this.stringComparer.Compare(i.Name, item.Name) == 0);
-            if (nonExistingVariable == false)
+            // Removing a missing name is skipped.
+            bool variableExists = this.Get().Any(i => this.stringComparer.Compare(i.Name, item.Name) == 0);
+            if (variableExists == false)
             {
                 return;
             }
@@ -265,8 +265,8 @@ namespace Eveditor.Services
             VerifyVariableIsNotNull(item, "item");
             VerifyVariableNameIsNotEmpty(item);
 
-            bool nonExistingVariable = this.Get().Any(i => this.stringComparer.Compare(i.Name, item.Name) == 0);
-            if (nonExistingVariable == false)
+            bool variableExists = this.Get().Any(i => this.stringComparer.Compare(i.Name, item.Name) == 0);
+            if (variableExists == false)
             {
                 return;
             }
